@@ -33,7 +33,7 @@ public class FreeAgentSendToMinorsPromptController : MonoBehaviour
         // The prompt is hidden every frame and only re-shown when all conditions below hold, so
         // leaving the phase or display hides it without extra code.
         freeAgentSendToMinorsPrompt.gameObject.SetActive(false);
-        if (mainCamera.GetComponent<CameraController>().displayShown == CameraController.Display.FreeAgent)
+        if (mainCamera.GetComponent<CameraController>().displayShown == CameraController.Displays.FreeAgent)
         {
             if (gameObject.GetComponent<GameControlScript>().gameState == GameControlScript.GameStates.FreeAgentSendToMinors1 || gameObject.GetComponent<GameControlScript>().gameState == GameControlScript.GameStates.FreeAgentSendToMinors2)
             {
@@ -51,7 +51,7 @@ public class FreeAgentSendToMinorsPromptController : MonoBehaviour
                     else
                     {
                         // Hidden only on the AI-controlled home team's turn in play-vs-AI games.
-                        if (gameObject.GetComponent<GameControlScript>().gameType != GameControlScript.GameType.playVsAI || gameObject.GetComponent<GameControlScript>().activeTeam != GameControlScript.TeamName.HomeTeam)
+                        if (gameObject.GetComponent<GameControlScript>().gameType != GameTypeButton.GameTypes.PlayVsAI || gameObject.GetComponent<GameControlScript>().activeTeam != GameControlScript.TeamName.HomeTeam)
                         {
                             freeAgentSendToMinorsPrompt.gameObject.SetActive(true);
                             // Count still owed, e.g. 5 bought minus 3 sent gives "send 2".
