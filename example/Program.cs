@@ -94,7 +94,7 @@ void PrintPrompt(EndOfGamePromptController prompt) {
 }
 
 void PrintRow(GameObject team, GameObject[] cells) {
-	Console.WriteLine("    " + TextOf(team).PadRight(14) + string.Join(" ", cells.Select(cell => TextOf(cell).PadLeft(4))));
+	Console.WriteLine("    " + TextOf(team).PadRight(14) + string.Join(" ", cells.Select(cell => TextOf(cell).PadLeft(4))).TrimEnd());
 }
 
 string TextOf(GameObject textObject) {
