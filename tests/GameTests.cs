@@ -11,8 +11,8 @@ using GameTypes = GameTypeButton.GameTypes;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class GameTests {
-	static GameScene NewScene(GameTypes gameType = GameTypes.SoloStandard, string sceneName = "Game") {
-		Screen.SetResolution(1920, 1080, true);
+	static GameScene NewScene(GameTypes gameType = GameTypes.SoloStandard, string sceneName = "Game", int screenWidth = 1920, int screenHeight = 1080) {
+		Screen.SetResolution(screenWidth, screenHeight, true);
 		SceneManager.LoadScene(sceneName);
 		GameScene scene = new GameScene(gameType);
 		Engine.RunFrame();
@@ -224,10 +224,7 @@ public class GameTests {
 	[InlineData(1920, 1080, 913.3f, 630.0f, -490.0f, true)]
 	[InlineData(1024, 768, 1200.0f, 500.0f, 0.0f, false)]
 	public void PhoneLayoutOfPrompts(int width, int height, float endOfGameWidth, float extraInningWidth, float extraInningY, bool bestFit) {
-		SceneManager.LoadScene("Game");
-		Screen.SetResolution(width, height, true);
-		GameScene scene = new GameScene(GameTypes.SoloStandard);
-		Engine.RunFrame();
+		GameScene scene = NewScene(screenWidth: width, screenHeight: height);
 		Assert.Equal(endOfGameWidth, scene.endOfGamePrompt.GetComponent<RectTransform>().sizeDelta.x);
 		Assert.Equal(bestFit, scene.endOfGame.endOfGameSeriesResumeTxt.GetComponent<Text>().resizeTextForBestFit);
 		Assert.Equal(extraInningWidth, scene.extraInningPrompt.GetComponent<RectTransform>().sizeDelta.x, 3);
