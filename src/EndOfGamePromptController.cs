@@ -128,11 +128,11 @@ public class EndOfGamePromptController : MonoBehaviour {
 			}
 		}
 		else {
-			var losingDeck = player2Deck.GetComponent<DeckController>();
-			if (losingDeck.team != DeckController.Teams.MLB) {
-				endOfGameLastGameResumeTxt.GetComponentInChildren<Text>().text = CardController.GetTeamDescription(losingDeck.team) + " wins " + scoreboard.GetComponent<Scoreboard>().GetPlayer2Score() + "-" + scoreboard.GetComponent<Scoreboard>().GetPlayer1Score() + ".";
+			var winningDeck = player2Deck.GetComponent<DeckController>();
+			if (winningDeck.team != DeckController.Teams.MLB) {
+				endOfGameLastGameResumeTxt.GetComponentInChildren<Text>().text = CardController.GetTeamDescription(winningDeck.team) + " wins " + scoreboard.GetComponent<Scoreboard>().GetPlayer2Score() + "-" + scoreboard.GetComponent<Scoreboard>().GetPlayer1Score() + ".";
 			} else {
-				endOfGameLastGameResumeTxt.GetComponentInChildren<Text>().text = CardController.GetTeamDescription(losingDeck.team) + " win " + scoreboard.GetComponent<Scoreboard>().GetPlayer2Score() + "-" + scoreboard.GetComponent<Scoreboard>().GetPlayer1Score() + ".";
+				endOfGameLastGameResumeTxt.GetComponentInChildren<Text>().text = CardController.GetTeamDescription(winningDeck.team) + " win " + scoreboard.GetComponent<Scoreboard>().GetPlayer2Score() + "-" + scoreboard.GetComponent<Scoreboard>().GetPlayer1Score() + ".";
 			}
 		}
 		
