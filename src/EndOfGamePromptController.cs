@@ -73,12 +73,12 @@ public class EndOfGamePromptController : MonoBehaviour {
 					// Clear any existing saved game since the game is over
 					gameController.GetComponent<SaveRestoreGame>().EraseSave();
 
-					// Determine if the visitor won or lost
-					bool visitorWon = false;
+					// Determine if the AI won or lost
+					bool aiWon = false;
 					// Player2 winning counts as the AI winning only in the solo standard game
 					// type; in every other mode AIWon is logged as false.
 					if (gameController.GetComponent<GameControlScript>().gameType == GameTypeButton.GameTypes.SoloStandard && seriesScoreboard.GetComponent<SeriesScoreboard>().GetGamesWon(GameControlScript.Players.Player2) == 4) {
-						visitorWon = true;
+						aiWon = true;
 					}
 					
 					// Log an analytics event to record the game having ended
@@ -91,7 +91,7 @@ public class EndOfGamePromptController : MonoBehaviour {
 						{"aiDifficulty", gameController.GetComponent<GameControlScript>().aiDifficulty.ToString()},
 						{"player1GamesWon", seriesScoreboard.GetComponent<SeriesScoreboard>().GetGamesWon(GameControlScript.Players.Player1)},
 						{"player2GamesWon", seriesScoreboard.GetComponent<SeriesScoreboard>().GetGamesWon(GameControlScript.Players.Player2)},
-						{"AIWon", visitorWon},
+						{"AIWon", aiWon},
 					});
 					
 					// Check for any reported problems
