@@ -252,7 +252,7 @@ public class EndOfGamePromptController : MonoBehaviour {
 	
 	public void ButtonPressed() {
 		dialogDismissed = true;
-		GameControlScript thisController = gameController.GetComponent<GameControlScript>();
+		GameControlScript gameControlScript = gameController.GetComponent<GameControlScript>();
 		// The next step runs only after the shrink animation finishes, and the prompt is hidden
 		// last, after the next step has begun.
 		StartCoroutine(endOfGamePrompt.GetComponent<UIPromptAnimations>().SpinAndShrink(() => {
@@ -274,15 +274,15 @@ public class EndOfGamePromptController : MonoBehaviour {
 			else {
 				// Solo standard play gives one buy round drawn from the visiting team; all other
 				// modes get two rounds, starting from the first-round free-agent team.
-				if (thisController.numPlayers == 1 && thisController.gameType == GameTypeButton.GameTypes.SoloStandard) {
-					thisController.maxBuyRounds = 1;
-					thisController.numBuyRounds = 0;
-					thisController.SetupForFreeAgentBuy(thisController.visitingTeam);
+				if (gameControlScript.numPlayers == 1 && gameControlScript.gameType == GameTypeButton.GameTypes.SoloStandard) {
+					gameControlScript.maxBuyRounds = 1;
+					gameControlScript.numBuyRounds = 0;
+					gameControlScript.SetupForFreeAgentBuy(gameControlScript.visitingTeam);
 				}
 				else {
-					thisController.maxBuyRounds = 2;
-					thisController.numBuyRounds = 0;
-					thisController.SetupForFreeAgentBuy(thisController.GetFirstRoundFreeAgentTeam());
+					gameControlScript.maxBuyRounds = 2;
+					gameControlScript.numBuyRounds = 0;
+					gameControlScript.SetupForFreeAgentBuy(gameControlScript.GetFirstRoundFreeAgentTeam());
 				}
 			}
 			endOfGamePrompt.SetActive(false);
