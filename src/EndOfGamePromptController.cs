@@ -235,14 +235,14 @@ public class EndOfGamePromptController : MonoBehaviour {
 		}
 		// One decimal place, for example 17 runs over 4 games shows "4.3"; with no games counted
 		// the division is by zero.
-		player1RunsPerGameTxt.GetComponentInChildren<Text>().text = ((float)player1TotalRunsScored/(float)totalGamesPlayed).ToString("0.0");
-		player2RunsPerGameTxt.GetComponentInChildren<Text>().text = ((float)player2TotalRunsScored/(float)totalGamesPlayed).ToString("0.0");
-		player1HitsPerGameTxt.GetComponentInChildren<Text>().text = ((float)gameController.GetComponent<GameControlScript>().player1Hits/(float)totalGamesPlayed).ToString("0.0");
-		player2HitsPerGameTxt.GetComponentInChildren<Text>().text = ((float)gameController.GetComponent<GameControlScript>().player2Hits/(float)totalGamesPlayed).ToString("0.0");
-		player1HRsPerGameTxt.GetComponentInChildren<Text>().text = ((float)gameController.GetComponent<GameControlScript>().player1HomeRuns/(float)totalGamesPlayed).ToString("0.0");
-		player2HRsPerGameTxt.GetComponentInChildren<Text>().text = ((float)gameController.GetComponent<GameControlScript>().player2HomeRuns/(float)totalGamesPlayed).ToString("0.0");
-		player1CancelledHitsPerGameTxt.GetComponentInChildren<Text>().text = ((float)gameController.GetComponent<GameControlScript>().player1CancelledHits/(float)totalGamesPlayed).ToString("0.0");
-		player2CancelledHitsPerGameTxt.GetComponentInChildren<Text>().text = ((float)gameController.GetComponent<GameControlScript>().player2CancelledHits/(float)totalGamesPlayed).ToString("0.0");
+		player1RunsPerGameTxt.GetComponentInChildren<Text>().text = ((float)player1TotalRunsScored/totalGamesPlayed).ToString("0.0");
+		player2RunsPerGameTxt.GetComponentInChildren<Text>().text = ((float)player2TotalRunsScored/totalGamesPlayed).ToString("0.0");
+		player1HitsPerGameTxt.GetComponentInChildren<Text>().text = ((float)gameController.GetComponent<GameControlScript>().player1Hits/totalGamesPlayed).ToString("0.0");
+		player2HitsPerGameTxt.GetComponentInChildren<Text>().text = ((float)gameController.GetComponent<GameControlScript>().player2Hits/totalGamesPlayed).ToString("0.0");
+		player1HRsPerGameTxt.GetComponentInChildren<Text>().text = ((float)gameController.GetComponent<GameControlScript>().player1HomeRuns/totalGamesPlayed).ToString("0.0");
+		player2HRsPerGameTxt.GetComponentInChildren<Text>().text = ((float)gameController.GetComponent<GameControlScript>().player2HomeRuns/totalGamesPlayed).ToString("0.0");
+		player1CancelledHitsPerGameTxt.GetComponentInChildren<Text>().text = ((float)gameController.GetComponent<GameControlScript>().player1CancelledHits/totalGamesPlayed).ToString("0.0");
+		player2CancelledHitsPerGameTxt.GetComponentInChildren<Text>().text = ((float)gameController.GetComponent<GameControlScript>().player2CancelledHits/totalGamesPlayed).ToString("0.0");
 		// Extra-inning wins and saves are shown as raw totals, not per-game averages.
 		player1ExtraInningWinsTxt.GetComponentInChildren<Text>().text = gameController.GetComponent<GameControlScript>().player1ExtraInningWins.ToString();
 		player2ExtraInningWinsTxt.GetComponentInChildren<Text>().text = gameController.GetComponent<GameControlScript>().player2ExtraInningWins.ToString();
