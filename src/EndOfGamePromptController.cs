@@ -298,9 +298,8 @@ public class EndOfGamePromptController : MonoBehaviour {
 			// Phone screens use a fixed prompt size, with best-fit text so labels shrink to fit
 			// it.
 			endOfGamePrompt.GetComponent<RectTransform>().sizeDelta = new Vector2(913.3f, 474.9f);
-			var components = endOfGamePrompt.GetComponentsInChildren<Text>();
-			foreach (var component in components)
-				component.resizeTextForBestFit = true;
+			foreach (var text in endOfGamePrompt.GetComponentsInChildren<Text>())
+				text.resizeTextForBestFit = true;
 		}
 	}
 	

@@ -19,8 +19,7 @@ public class ExtraInningPromptController : MonoBehaviour {
 			// On phones the prompt is scaled by 1.26 in width and 2.40 in height from its authored
 			// size and shifted by fixed offsets, so this must run only once.
 			extraInningPrompt.GetComponent<RectTransform>().sizeDelta = new Vector2(extraInningPrompt.GetComponent<RectTransform>().rect.width * 1.26f, extraInningPrompt.GetComponent<RectTransform>().rect.height * 2.40f);
-			Vector3 newPosition = new Vector3(extraInningPrompt.transform.localPosition.x + 91.0f, extraInningPrompt.transform.localPosition.y - 490.0f, extraInningPrompt.transform.localPosition.z);
-			extraInningPrompt.transform.localPosition = newPosition;
+			extraInningPrompt.transform.localPosition = new Vector3(extraInningPrompt.transform.localPosition.x + 91.0f, extraInningPrompt.transform.localPosition.y - 490.0f, extraInningPrompt.transform.localPosition.z);
 			extraInningPrompt.GetComponentInChildren<Text>().resizeTextForBestFit = true;
 		}
 	}

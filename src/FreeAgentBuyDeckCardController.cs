@@ -56,8 +56,7 @@ public class FreeAgentBuyDeckCardController : MonoBehaviour {
 		List<Vector3> destPositions = new List<Vector3>();
 		// The card first rises to a height of 20 at its current x and z, then moves to the
 		// destination, so it passes above the other cards.
-		var position = new Vector3(gameObject.transform.position.x, 20.0f, gameObject.transform.position.z);
-		destPositions.Add(position);
+		destPositions.Add(new Vector3(gameObject.transform.position.x, 20.0f, gameObject.transform.position.z));
 		destPositions.Add(destPosition);
 		yield return StartCoroutine(GetComponent<ObjectAnimator>().MoveTo(destPositions, null));
 	}
